@@ -1,0 +1,49 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using System.ComponentModel.Design;
+using System.Drawing;
+
+namespace MELVOLIN.Controls
+{
+	[Description("MELVOLIN Custom Label")]
+	public class Label : System.Windows.Forms.Label
+	{
+		/// <summary>
+		/// Flags for TopCenter, MiddleCenter and BottomCenter: any horizontally centred alignment.
+		/// </summary>
+		protected const ContentAlignment eCenterHor = (ContentAlignment)(32 | 2 | 512);
+		/// <summary>
+		/// Flags for MiddleLeft, MiddleCenter and MiddleRight: any vertically centred alignment.
+		/// </summary>
+		protected const ContentAlignment eCenterVer = (ContentAlignment)(16 | 32 | 64);
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			StringFormat format = new StringFormat();
+			format.Alignment = StringAlignment.Near;
+			format.LineAlignment = StringAlignment.Near;
+
+			Single xoff,yoff;
+			xoff = 1;
+			yoff = 0;
+			if( (TextAlign& eCenterHor) != 0 )
+			{
+				// Centred text is anchored at half the width, e.g. 101 gives 50, and centred
+				// around that point.
+				xoff = Width>>1;
+				format.Alignment = StringAlignment.Center;
+			}
+			if( (TextAlign & eCenterVer) != 0 )
+			{
+				yoff = Height>>1;
+				format.LineAlignment = StringAlignment.Center;
+			}
+
+			SolidBrush brush = new SolidBrush( Enabled?ForeColor:Color.FromArgb(128,ForeColor) );
+			e.Graphics.DrawString(Text,Font,brush,xoff,yoff,format);
+
+			brush.Dispose();
+		}
+	}
+}
