@@ -11,7 +11,7 @@ namespace MELVOLIN.Controls
 	/// only when disabled.
 	/// </summary>
 	[Description("MELVOLIN Custom CheckBox")]
-	public class CheckBoxReg : CheckBox
+	public class CheckBoxReg : System.Windows.Forms.CheckBox
 	{
 
 		protected static int ButtonDefaultWidth = 80;

@@ -31,7 +31,7 @@ namespace MELVOLIN.Controls
 		}
 
 	}
-	public class RadioButtonDesigner : System.Windows.Forms.Design.ControlDesigner
+	public partial class RadioButtonDesigner : System.Windows.Forms.Design.ControlDesigner
 	{
 		public RadioButtonDesigner()
 		{

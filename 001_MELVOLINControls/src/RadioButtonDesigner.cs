@@ -5,10 +5,6 @@ using System.ComponentModel.Design;
 /// <summary>
 /// Designer attached to ButtonLock; adds nothing to the ControlDesigner behaviour.
 /// </summary>
-public class RadioButtonDesigner : ControlDesigner {
-	#region Constructor
-	public RadioButtonDesigner() {
-	}
-	#endregion
+public partial class RadioButtonDesigner : ControlDesigner {
 }	
 }
