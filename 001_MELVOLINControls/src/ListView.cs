@@ -129,9 +129,9 @@ namespace MELVOLIN.Controls
         {
             Rectangle rc = e.Item.Bounds;
 
-            // Drawing goes to a new graphics object for the control rather than to e.Graphics, so
-            // it is not clipped to the item bounds.
-            Graphics g = this.CreateGraphics();
+            // Drawing goes to e.Graphics: under Mono the rows lie in a child window that covers the
+            // client area and hides what is drawn on the control's own window.
+            Graphics g = e.Graphics;
 
             SolidBrush sb = new SolidBrush(this.BackColor);
             // The fill runs to the full control width, so the row highlight reaches across all
@@ -151,7 +151,6 @@ namespace MELVOLIN.Controls
             sf.LineAlignment = StringAlignment.Center;
             sf.Alignment = StringAlignment.Near;
             g.DrawString(e.Item.Text, this.Font, sb, rc.Left + 23, rc.Top + rc.Height / 2 + 1, sf);
-            g.Dispose();
         }
     }
 }

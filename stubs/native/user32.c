@@ -79,11 +79,33 @@ int GetComboBoxInfo(intptr_t hwndCombo, COMBOBOXINFO *info)
 	return 1;
 }
 
-/* A libgdiplus Graphics on the window itself: the handle Graphics.FromHdc takes under Mono. */
+/* Mono gives each control a whole X window, which holds the frame, and a client window inside
+ * it; Control.Handle is the client one. The window DC starts at the window's top-left corner: on
+ * the whole window where a frame shows around the client, else on the client window covering it. */
+static intptr_t WindowAtCorner(intptr_t hWnd)
+{
+	static MonoMethod *fromHandle;
+	MonoClass *hwndClass = mono_class_from_name(Forms(), "System.Windows.Forms", "Hwnd");
+	MonoRectangle client;
+	intptr_t whole;
+	MonoObject *hwnd;
+	void *args[1] = { &hWnd };
+
+	if (!fromHandle)
+		fromHandle = FindMethod("System.Windows.Forms.Hwnd:ObjectFromHandle(intptr)");
+	hwnd = mono_runtime_invoke(fromHandle, NULL, args, NULL);
+	if (!hwnd)
+		return hWnd;
+	mono_field_get_value(hwnd, mono_class_get_field_from_name(hwndClass, "client_rectangle"), &client);
+	mono_field_get_value(hwnd, mono_class_get_field_from_name(hwndClass, "whole_window"), &whole);
+	return (client.X > 0 || client.Y > 0) ? whole : hWnd;
+}
+
+/* A libgdiplus Graphics on the window: the handle Graphics.FromHdc takes under Mono. */
 intptr_t GetWindowDC(intptr_t hWnd)
 {
 	void *graphics = NULL;
-	if (GdipCreateFromXDrawable_linux((unsigned long)hWnd, Display(), &graphics) != 0)
+	if (GdipCreateFromXDrawable_linux((unsigned long)WindowAtCorner(hWnd), Display(), &graphics) != 0)
 		return 0;
 	return (intptr_t)graphics;
 }
