@@ -79,25 +79,35 @@ int GetComboBoxInfo(intptr_t hwndCombo, COMBOBOXINFO *info)
 	return 1;
 }
 
+static MonoClass *HwndClass(void)
+{
+	return mono_class_from_name(Forms(), "System.Windows.Forms", "Hwnd");
+}
+
+/* Mono's record of a window: its X windows and what it still has to paint. */
+static MonoObject *HwndOf(intptr_t hWnd)
+{
+	static MonoMethod *fromHandle;
+	void *args[1] = { &hWnd };
+
+	if (!fromHandle)
+		fromHandle = FindMethod("System.Windows.Forms.Hwnd:ObjectFromHandle(intptr)");
+	return mono_runtime_invoke(fromHandle, NULL, args, NULL);
+}
+
 /* Mono gives each control a whole X window, which holds the frame, and a client window inside
  * it; Control.Handle is the client one. The window DC starts at the window's top-left corner: on
  * the whole window where a frame shows around the client, else on the client window covering it. */
 static intptr_t WindowAtCorner(intptr_t hWnd)
 {
-	static MonoMethod *fromHandle;
-	MonoClass *hwndClass = mono_class_from_name(Forms(), "System.Windows.Forms", "Hwnd");
+	MonoObject *hwnd = HwndOf(hWnd);
 	MonoRectangle client;
 	intptr_t whole;
-	MonoObject *hwnd;
-	void *args[1] = { &hWnd };
 
-	if (!fromHandle)
-		fromHandle = FindMethod("System.Windows.Forms.Hwnd:ObjectFromHandle(intptr)");
-	hwnd = mono_runtime_invoke(fromHandle, NULL, args, NULL);
 	if (!hwnd)
 		return hWnd;
-	mono_field_get_value(hwnd, mono_class_get_field_from_name(hwndClass, "client_rectangle"), &client);
-	mono_field_get_value(hwnd, mono_class_get_field_from_name(hwndClass, "whole_window"), &whole);
+	mono_field_get_value(hwnd, mono_class_get_field_from_name(HwndClass(), "client_rectangle"), &client);
+	mono_field_get_value(hwnd, mono_class_get_field_from_name(HwndClass(), "whole_window"), &whole);
 	return (client.X > 0 || client.Y > 0) ? whole : hWnd;
 }
 
@@ -110,8 +120,16 @@ intptr_t GetWindowDC(intptr_t hWnd)
 	return (intptr_t)graphics;
 }
 
+/* Windows keeps no frame paint pending once WM_NCPAINT is sent, whoever handles it; Mono waits
+ * for its own default procedure, and until then queues no paint of the window. Releasing the
+ * window DC ends the window's painting through it, so the frame paint is marked done here. */
 int ReleaseDC(intptr_t hWnd, intptr_t hDC)
 {
+	MonoObject *hwnd = HwndOf(hWnd);
+	mono_bool done = 0;
+
+	if (hwnd)
+		mono_field_set_value(hwnd, mono_class_get_field_from_name(HwndClass(), "nc_expose_pending"), &done);
 	return hDC && GdipDeleteGraphics((void *)hDC) == 0;
 }
 
