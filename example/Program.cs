@@ -100,6 +100,7 @@ namespace Example
 			cFile.DropDownItems.Add(cOpen);
 			cOpen.Text = "&Open";
 			cOpen.ShortcutKeys = Keys.Control | Keys.O;
+			cOpen.ShortcutKeyDisplayString = "Ctrl+O";
 			cFile.DropDownItems.Add(new MELVOLIN.Controls.ToolStripSeparator());
 			MELVOLIN.Controls.ToolStripMenuItem cRecent = new MELVOLIN.Controls.ToolStripMenuItem();
 			cFile.DropDownItems.Add(cRecent);
