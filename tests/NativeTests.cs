@@ -160,6 +160,8 @@ namespace Tests
 			}
 			spl.Reset();
 			spl.Dispose();
+			spl.Dispose();
+			Assert.Throws<ObjectDisposedException>(() => spl.Reset());
 		}
 	}
 }

@@ -50,7 +50,8 @@ namespace MELVETOR
         void* _p;
         public  CSpl()
         {
-            // Every other method passes _p to the native library unchecked.
+            // Every other method passes _p to the native library; after Dispose it is null and
+            // they throw ObjectDisposedException instead.
             _p = SplNative.SplCreateInst();
         }
 
@@ -59,6 +60,7 @@ namespace MELVETOR
             unsafe
             {
                 SplNative.SplDestroyInst(_p);
+                _p = null;
             }
         }
 
@@ -66,6 +68,7 @@ namespace MELVETOR
         {
             unsafe
             {
+                if (_p == null) throw new ObjectDisposedException(GetType().Name);
                 SplNative.SplSetSampleRate(_p, fSampleRate);
             }
         }
@@ -73,6 +76,7 @@ namespace MELVETOR
         {
             unsafe
             {
+                if (_p == null) throw new ObjectDisposedException(GetType().Name);
                 SplNative.SplReset(_p);
             }
         }
@@ -80,6 +84,7 @@ namespace MELVETOR
         {
             unsafe
             {
+                if (_p == null) throw new ObjectDisposedException(GetType().Name);
                 SplNative.SplResetPeak(_p);
             }
         }
@@ -91,6 +96,7 @@ namespace MELVETOR
         {
             unsafe
             {
+                if (_p == null) throw new ObjectDisposedException(GetType().Name);
                 SplNative.SplUpdate(_p, faSigBuf, nSamples, fGain);
             }
         }
@@ -103,9 +109,10 @@ namespace MELVETOR
         {
             unsafe
             {
-                if (t)
+                if (t && _p != null)
                 {
                     SplNative.SplDestroyInst(_p);
+                    _p = null;
                 }
             }
         }
