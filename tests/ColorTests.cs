@@ -48,7 +48,9 @@ namespace Tests
 			Assert.Equal(Schemes.eBlackOnWhite, scheme.GetScheme());
 			Assert.Equal(Color.White, scheme.xColorBg);
 			Assert.Equal(Color.Black, scheme.xColorText);
-			Assert.Equal(Color.Empty, scheme.xColorsCurves[2]);
+			Assert.Equal(Color.White, scheme.xColorGraphBg);
+			Assert.Equal(Color.Green, scheme.xColorsCurves[2]);
+			Assert.Equal(Color.Black, scheme.xColorAxisLabels);
 
 			scheme.SetScheme(Schemes.eWhiteOnBlack);
 			Assert.Equal(Schemes.eWhiteOnBlack, scheme.GetScheme());
@@ -65,9 +67,11 @@ namespace Tests
 			Assert.Equal(Color.RosyBrown, scheme.xColorsCurves[6]);
 			Assert.Equal(Color.Cyan, scheme.xColorsCurves[8]);
 
-			// black on white keeps the curves and grids an earlier scheme set
+			// black on white sets its own graph colours over those of white on black
+			scheme.SetScheme(Schemes.eWhiteOnBlack);
 			scheme.SetScheme(Schemes.eBlackOnWhite);
 			Assert.Equal(Color.White, scheme.xColorBg);
+			Assert.Equal(Color.White, scheme.xColorGraphBg);
 			Assert.Equal(Color.DarkGray, scheme.xColorMainGrid);
 		}
 

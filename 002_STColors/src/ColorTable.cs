@@ -211,15 +211,28 @@ namespace STColors
 
             switch (eScheme)
             {
-                // This branch assigns only these five colours; xColorGraphBg, the grid, axis-label
-                // and curve colours keep what an earlier scheme set, or Color.Empty when this is
-                // the first call from the constructor.
+                // The graphs get the light palette of eDullGrey, on the white background.
                 case EColorSchemes.eBlackOnWhite:
                     xColorBg = Color.White;
+                    xColorGraphBg = xColorBg;
                     xColorText = Color.Black;
                     xColorBgSel = Color.Black;
                     xColorTextSel = Color.White;
                     xColorCurve0 = Color.Red;
+
+                    xColorsCurves[0] = Color.Red;
+                    xColorsCurves[1] = Color.Blue;
+                    xColorsCurves[2] = Color.Green;
+                    xColorsCurves[3] = Color.Orange;
+                    xColorsCurves[4] = Color.Purple;
+                    xColorsCurves[5] = Color.Turquoise;
+                    xColorsCurves[6] = Color.RosyBrown;
+
+                    xColorMainGrid = Color.DarkGray;
+                    xColorSecGrid = Color.LightGray;
+                    xColorAxisLabels = Color.Black;
+                    xColorAxisLabelsAlt = xColorAxisLabels;
+                    xColorMainGridAlt = Color.FromArgb(128, xColorMainGrid);
                     break;
                 case EColorSchemes.eWhiteOnBlack:
                     xColorBg = Color.FromArgb(0xFF, 0, 0, 0);
