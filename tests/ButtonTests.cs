@@ -91,6 +91,13 @@ namespace Tests
 				using (Graphics g = b.CreateGraphics())
 					Assert.Equal(4 + (int)g.MeasureString(b.Text, b.Font).Width, b.Width);
 			}
+
+			// the designer writes SizeToLabel only where it differs from the declared default
+			foreach (Type t in new Type[] { typeof(Button), typeof(ButtonSpin), typeof(ButtonLock), typeof(CheckBoxReg), typeof(MELVOLIN.Controls.RadioButton), typeof(MELVOLIN.Controls.TextBox) })
+			{
+				object c = Activator.CreateInstance(t);
+				Assert.False(System.ComponentModel.TypeDescriptor.GetProperties(c)["SizeToLabel"].ShouldSerializeValue(c), t.Name);
+			}
 		}
 
 		[Fact]

@@ -113,6 +113,41 @@ namespace Tests
 				Assert.True(Ui.Same(a, b, new Rectangle(14, 0, 66, 30)));
 				Rectangle caption = Ui.Ink(a, new Rectangle(14, 0, 66, 30), Dark);
 				Assert.InRange(caption.X, 14, 17);
+
+				// sized to its label, the box still shows the whole caption
+				Rectangle whole = Ui.Ink(b, new Rectangle(14, 0, 66, 30), Dark);
+				off.SizeToLabel = true;
+				Assert.Equal(whole, Ui.Ink(Ui.Draw(off), new Rectangle(14, 0, 66, 30), Dark));
+			}
+		}
+
+		[Fact]
+		public void AMousePressTogglesOnceAndRaisesMouseUp()
+		{
+			CheckBoxReg reg = Colour(new CheckBoxReg()), never = Colour(new CheckBoxReg());
+			CheckBox box = Colour(new CheckBox());
+			RadioButton radio = Colour(new RadioButton());
+			box.Top = 50;
+			radio.Top = 90;
+			never.Top = 130;
+			using (Ui.Show(reg, box, radio, never))
+			{
+				foreach (ButtonBase c in new ButtonBase[] { reg, box, radio })
+				{
+					int clicks = 0, ups = 0;
+					c.Click += delegate { clicks++; };
+					c.MouseUp += delegate { ups++; };
+					IntPtr at = (IntPtr)(5 << 16 | 20);
+					Ui.Call(c, "WndProc", Message.Create(c.Handle, 0x0201, (IntPtr)1, at));
+					Ui.Call(c, "WndProc", Message.Create(c.Handle, 0x0202, IntPtr.Zero, at));
+					Assert.Equal(1, clicks);
+					Assert.Equal(1, ups);
+				}
+				Assert.True(reg.Checked && box.Checked && radio.Checked);
+
+				// the base glyph is no longer drawn pushed once the press is over
+				never.Checked = true;
+				Assert.True(Ui.Same(Ui.Draw(never), Ui.Draw(reg), new Rectangle(0, 0, 14, 30)));
 			}
 		}
 

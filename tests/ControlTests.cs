@@ -42,6 +42,14 @@ namespace Tests
 				group.Collapse(true);
 				group.Collapse(false);
 				Assert.Equal(100, group.Height);
+
+				// the frame is drawn on the paint's graphics, and Paint handlers run
+				int paints = 0;
+				group.Paint += delegate { paints++; };
+				group.BackColor = Color.White;
+				group.ForeColor = Color.Black;
+				Assert.True(Dark(Ui.Draw(group).GetPixel(0, 50)));
+				Assert.Equal(1, paints);
 			}
 		}
 
@@ -64,11 +72,10 @@ namespace Tests
 					Assert.InRange(centred.Left + centred.Width / 2, 47, 53);
 					Assert.InRange(centred.Top + centred.Height / 2, 17, 23);
 
-					// right alignment is not centred: the text stays at the left
-					l.TextAlign = ContentAlignment.TopRight;
-					Rectangle near = Ui.Ink(Ui.Draw(l), Color.White, new Rectangle(0, 0, 101, 40));
-					Assert.InRange(near.Left, 0, 4);
-					Assert.InRange(near.Top, 0, 5);
+					l.TextAlign = ContentAlignment.BottomRight;
+					Rectangle far = Ui.Ink(Ui.Draw(l), Color.White, new Rectangle(0, 0, 101, 40));
+					Assert.InRange(far.Right, 95, 101);
+					Assert.InRange(far.Bottom, 34, 40);
 
 					l.Enabled = false;
 					Assert.Equal(Rectangle.Empty, Ui.Ink(Ui.Draw(l), new Rectangle(0, 0, 101, 40), c => c.R < 120));
@@ -206,6 +213,9 @@ namespace Tests
 			Assert.Equal(-125, position);
 			Ui.Call(scroll, "OnMouseMove", Ui.Mouse(MouseButtons.Left, 0, 80));
 			Assert.Equal(-300, position);
+			// the clamped bar stays put until the pointer is back where it grabbed it
+			Ui.Call(scroll, "OnMouseMove", Ui.Mouse(MouseButtons.Left, 0, 70));
+			Assert.Equal(-300, position);
 			Ui.Call(scroll, "OnMouseUp", Ui.Mouse(MouseButtons.Left, 0, 80));
 
 			Ui.Call(scroll, "OnMouseDown", Ui.Mouse(MouseButtons.Left, 0, 3));
@@ -214,6 +224,10 @@ namespace Tests
 			Ui.Call(scroll, "OnMouseDown", Ui.Mouse(MouseButtons.Left, 0, 45));
 			Ui.Call(scroll, "OnMouseUp", Ui.Mouse(MouseButtons.Left, 0, 45));
 			Assert.Equal(-300, position);
+			// a resize keeps the content where it was scrolled to
+			scroll.Height = 60;
+			Assert.Equal(-300, position);
+			scroll.Height = 50;
 
 			Ui.Call(scroll, "OnMouseDown", Ui.Mouse(MouseButtons.Left, 0, 35));
 			Ui.Call(scroll, "OnMouseMove", Ui.Mouse(MouseButtons.Left, 0, -100));

@@ -48,7 +48,7 @@ namespace MELVOLIN.Controls
 		[
 		Category("Layout"),
 		Description("Determines whether the button should automatically size to fit the label"),
-		DefaultValue(true),
+		DefaultValue(false),
 		]
 		public bool SizeToLabel
 		{
@@ -316,6 +316,7 @@ namespace MELVOLIN.Controls
 			g.DrawString(this.Text, f, brush, rect, format);
 
 			brush.Dispose();
+			format.Dispose();
 
 			if(f != Font)
 				f.Dispose();

@@ -40,7 +40,7 @@ public class ButtonLock : Button {
 
 	#region Properties
 	[Category("Layout"),
-	DefaultValue(true),
+	DefaultValue(false),
 	Description("Determines whether the button should automatically size to fit the label")]
 	public bool SizeToLabel {
 		get {
@@ -276,9 +276,8 @@ public class ButtonLock : Button {
 
 		SizeF cStrSize			= g.MeasureString(this.Text, this.Font);
 		Font cFont				= this.Font;
-		// Shrinks the font one point at a time until the text fits; the size is not checked to
-		// stay positive.
-		while(cStrSize.Width > cText.Width) {			
+		// Shrinks the font one point at a time until the text fits or the size reaches 1.
+		while(cStrSize.Width > cText.Width && cFont.Size > 1) {			
 			if(cFont != this.Font) {
 				cFont.Dispose();
 			}
@@ -288,6 +287,7 @@ public class ButtonLock : Button {
 
 		g.DrawString(this.Text, cFont, cBrush, cText, sFormat);
 		cBrush.Dispose();
+		sFormat.Dispose();
 		if(cFont != this.Font) {
 			cFont.Dispose();
 		}

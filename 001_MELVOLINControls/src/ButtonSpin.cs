@@ -81,7 +81,7 @@ namespace MELVOLIN.Controls
 		#region Dynamic Properties
 		
 		[Category("Layout")]
-		[DefaultValue(true)]
+		[DefaultValue(false)]
 		[Description("Determines whether the button should automatically size to fit the label")]
 		public bool SizeToLabel 
 		{
@@ -418,10 +418,9 @@ namespace MELVOLIN.Controls
 			// shrink text to fit width through repeated calls until it fits
 			SizeF textSize	= g.MeasureString(Text, this.Font);
 			Font textFont	= this.Font;
-			// Shrinks the font 1 point at a time until the text fits the width. For example, a 10
-			// pt font tries 9, then 8, and so on. If it still does not fit at 1 point, the next
-			// Font constructor gets size 0 and throws.
-			while(textSize.Width>rect.Width)
+			// Shrinks the font 1 point at a time until the text fits the width or the size reaches
+			// 1. For example, a 10 pt font tries 9, then 8, and so on.
+			while(textSize.Width>rect.Width && textFont.Size>1)
 			{
 				// Only fonts created in this loop are disposed. The control's own Font is kept.
 				if (textFont!=this.Font)
@@ -436,6 +435,7 @@ namespace MELVOLIN.Controls
 			// draw text by text brush, then tidy up
 			g.DrawString(Text, textFont, solidBrush, rect, format);
 			solidBrush.Dispose();
+			format.Dispose();
 			if (textFont!=this.Font)
 			{
 				textFont.Dispose();

@@ -39,7 +39,7 @@ namespace MELVOLIN.Controls
 
         public CheckBox()
         {
-            this.SetStyle(ControlStyles.StandardClick, true);
+            this.SetStyle(ControlStyles.StandardClick, false);
         }
 
         #region Properties
@@ -186,8 +186,8 @@ namespace MELVOLIN.Controls
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
-            // The base OnMouseUp is never called here, so MouseUp handlers attached to this
-            // control are not raised.
+            base.OnMouseUp(e);
+
             if (mousePressed == true)
             {
                 mousePressed = false;
@@ -350,6 +350,7 @@ namespace MELVOLIN.Controls
                 g.DrawString(this.Text, this.Font, sb, name, sf);
             }
             sb.Dispose();
+            sf.Dispose();
         }
 
         protected virtual bool DesignModeDetected()

@@ -22,7 +22,8 @@ namespace MELVOLIN.Controls
 			// Centres the text vertically, 1 pixel lower. For example, Height 20 and text height
 			// 14 give y = 10 - 7 + 1 = 4.
 			e.Graphics.DrawString(this.Text, this.Font, myBrush, Height-2, (Height/2)-(textSize.Height/2)+1);
-
+			myBrush.Dispose();
+			myBackBrush.Dispose();
 		}
 	}
 	[Description("MELVOLIN Custom CheckBox 2")]
@@ -36,6 +37,7 @@ namespace MELVOLIN.Controls
 			// Erases everything the base drew, so only the glyph at (1,1) shows and no text is
 			// drawn.
 			e.Graphics.FillRectangle(myBackBrush, new Rectangle(0,0, this.Width, this.Height));
+			myBackBrush.Dispose();
 
 			if (Checked)
 			{
@@ -51,6 +53,7 @@ namespace MELVOLIN.Controls
 				// When disabled, half-alpha back colour over the whole control dims it.
 				SolidBrush myDisabledOverlay = new SolidBrush(Color.FromArgb(128, this.BackColor));
 				e.Graphics.FillRectangle(myDisabledOverlay, new Rectangle(0,0, this.Width, this.Height));
+				myDisabledOverlay.Dispose();
 			}
 		}
 	}

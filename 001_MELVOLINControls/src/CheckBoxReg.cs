@@ -32,13 +32,13 @@ namespace MELVOLIN.Controls
 
 		public CheckBoxReg() : base()
 		{
-			SetStyle(ControlStyles.StandardClick,true);
+			SetStyle(ControlStyles.StandardClick,false);
 		}
 
 		[
 		Category("Layout"),
 		Description("Determines whether the button should automatically size to fit the label"),
-		DefaultValue(true),
+		DefaultValue(false),
 		]
 		public bool SizeToLabel
 		{
@@ -94,7 +94,8 @@ namespace MELVOLIN.Controls
 			{
 				Graphics g = this.CreateGraphics();
 				SizeF sizeString = g.MeasureString(Text,Font);
-				this.Width = 2+(int)sizeString.Width+2;
+				// The caption is drawn from x 14, right of the glyph.
+				this.Width = 14+(int)sizeString.Width+2;
 				g.Dispose();
 			}
 
@@ -142,6 +143,8 @@ namespace MELVOLIN.Controls
 
 		protected override void OnMouseUp(MouseEventArgs e) 
 		{
+			base.OnMouseUp(e);
+
 			// Clears the pressed state and repaints only when a press was recorded.
 			if(mousePressed)
 			{
@@ -219,6 +222,7 @@ namespace MELVOLIN.Controls
 
 			g.DrawString(this.Text, this.Font, brush, rect, format);
 			brush.Dispose();
+			format.Dispose();
 		}
 
 		protected virtual bool DesignModeDetected()

@@ -276,6 +276,7 @@ namespace MELVOLIN.Controls
                 // Height >> 1 is the vertical middle, for example 10 for a height of 21, and is
                 // used together with center line alignment.
                 g.DrawString(s, this.Font, b, bMyHideFrame ? 0 : 1, this.Height >> 1, sf);
+                sf.Dispose();
 
             }
 

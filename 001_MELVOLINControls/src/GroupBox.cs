@@ -71,11 +71,12 @@ namespace MELVOLIN.Controls
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			// The whole control is cleared to BackColor before the frame and caption are drawn.
-			Graphics g = this.CreateGraphics();
+			// The base paints first and raises Paint; the whole control is then cleared to
+			// BackColor before the frame and caption are drawn.
+			base.OnPaint(e);
+			Graphics g = e.Graphics;
 			g.Clear(BackColor);
 			Draw(g);
-			g.Dispose();
 		}
 
 		/////////////////////////////////////////////////////////////
@@ -126,12 +127,15 @@ namespace MELVOLIN.Controls
 			brush.Color = ForeColor;
 			g.DrawString(this.Text, this.Font, brush, rect, format);
 			brush.Dispose();
+			format.Dispose();
 		}
 
 
 		/////////////////////////////////////////////////////////////
 		protected override void OnMouseClick(MouseEventArgs e)
 		{
+			base.OnMouseClick(e);
+
 			// Only clicks inside the caption strip toggle, and only when collapsing is allowed.
 			if( !bMyCollapsable || e.Y > iMyCollapsedSize ) return;
 

@@ -34,16 +34,28 @@ namespace MELVOLIN.Controls
 				xoff = Width>>1;
 				format.Alignment = StringAlignment.Center;
 			}
+			else if( (TextAlign & (ContentAlignment)(4 | 64 | 1024)) != 0 )
+			{
+				// Right-aligned text ends 1 pixel short of the right edge, as left text starts at 1.
+				xoff = Width-1;
+				format.Alignment = StringAlignment.Far;
+			}
 			if( (TextAlign & eCenterVer) != 0 )
 			{
 				yoff = Height>>1;
 				format.LineAlignment = StringAlignment.Center;
+			}
+			else if( (TextAlign & (ContentAlignment)(256 | 512 | 1024)) != 0 )
+			{
+				yoff = Height;
+				format.LineAlignment = StringAlignment.Far;
 			}
 
 			SolidBrush brush = new SolidBrush( Enabled?ForeColor:Color.FromArgb(128,ForeColor) );
 			e.Graphics.DrawString(Text,Font,brush,xoff,yoff,format);
 
 			brush.Dispose();
+			format.Dispose();
 		}
 	}
 }

@@ -30,9 +30,17 @@ namespace MELVOLIN.Controls
 			{
 				myFormat.Alignment = StringAlignment.Center;
 			}
+			else if ((this.TextAlign & (ContentAlignment.TopRight | ContentAlignment.MiddleRight | ContentAlignment.BottomRight))!=0)
+			{
+				myFormat.Alignment = StringAlignment.Far;
+			}
 			if ((this.TextAlign & eCenterVer)!=0)
 			{
 				myFormat.LineAlignment = StringAlignment.Center;
+			}
+			else if ((this.TextAlign & (ContentAlignment.BottomLeft | ContentAlignment.BottomCenter | ContentAlignment.BottomRight))!=0)
+			{
+				myFormat.LineAlignment = StringAlignment.Far;
 			}
 
 			if (this.AutoEllipsis)
@@ -43,6 +51,7 @@ namespace MELVOLIN.Controls
 			SolidBrush myBrush = new SolidBrush(this.Enabled ? this.ForeColor : Color.FromArgb(128, this.ForeColor));
 			e.Graphics.DrawString(base.Text, Font, myBrush, new RectangleF(new PointF(0, 0), new SizeF(this.Size)), myFormat);
 			myBrush.Dispose();
+			myFormat.Dispose();
 		}
 
 	}

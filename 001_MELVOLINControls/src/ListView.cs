@@ -151,6 +151,8 @@ namespace MELVOLIN.Controls
             sf.LineAlignment = StringAlignment.Center;
             sf.Alignment = StringAlignment.Near;
             g.DrawString(e.Item.Text, this.Font, sb, rc.Left + 23, rc.Top + rc.Height / 2 + 1, sf);
+            sf.Dispose();
+            sb.Dispose();
         }
     }
 }

@@ -45,7 +45,7 @@ namespace MELVOLIN.Controls
 			InitializeComponent();
 
 			// Quick repeated clicks are not reported as a double-click.
-			this.SetStyle(ControlStyles.StandardClick, true);
+			this.SetStyle(ControlStyles.StandardClick, false);
 			this.SetStyle(ControlStyles.StandardDoubleClick, false);
 		}
 
@@ -56,7 +56,7 @@ namespace MELVOLIN.Controls
 		#region Dynamic Properties
 
 		[Category("Layout")]
-		[DefaultValue(true)]
+		[DefaultValue(false)]
 		[Description("Determines whether the button should automatically size to fit the label")]
 		public bool SizeToLabel 
 		{
@@ -176,6 +176,8 @@ namespace MELVOLIN.Controls
 
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
+			base.OnMouseUp(e);
+
 			if (mousePressed == true)
 			{
 				mousePressed	= false;
@@ -351,6 +353,7 @@ namespace MELVOLIN.Controls
 			SolidBrush solidBrush = new SolidBrush(this.Enabled ? base.ForeColor : Color.FromArgb(128, this.ForeColor));
 			g.DrawString(Text, this.Font, solidBrush, rect, format);
 			solidBrush.Dispose();
+			format.Dispose();
 		}
 
 		protected virtual bool DesignModeDetected()

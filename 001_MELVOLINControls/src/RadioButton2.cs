@@ -40,6 +40,9 @@ namespace MELVOLIN.Controls
                 // measured text width to dim them.
                 e.Graphics.FillRectangle(blackT, new Rectangle(0, 1, this.Height + 1 + (int)sz.Width, this.Height + 3));
             }
+            fore.Dispose();
+            back.Dispose();
+            blackT.Dispose();
         }
     }
 }

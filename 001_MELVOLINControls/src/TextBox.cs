@@ -71,7 +71,7 @@ namespace MELVOLIN.Controls
 		[
 		Category("Layout"),
 		Description("Determines whether the button should automatically size to fit the label"),
-		DefaultValue(true),
+		DefaultValue(false),
 		]
 		public bool SizeToLabel
 		{
@@ -225,20 +225,24 @@ namespace MELVOLIN.Controls
 					// The native paint runs first so the frame lands on top; drawing first would
 					// let the native paint cover it.
 					base.WndProc (ref m);
+					Graphics g = this.CreateGraphics();
 					if(mousePressed)
-						DrawContour( this.CreateGraphics() );
+						DrawContour( g );
 					else
-						Draw( this.CreateGraphics() );
+						Draw( g );
+					g.Dispose();
 				}
 				break;
 				case WM_NC_PAINT:
 				{
 					// Same order for non-client paint, so the frame also survives border repaints.
 					base.WndProc (ref m);
+					Graphics g = this.CreateGraphics();
 					if(mousePressed)
-						DrawContour( this.CreateGraphics() );
+						DrawContour( g );
 					else
-						Draw( this.CreateGraphics() );
+						Draw( g );
+					g.Dispose();
 					break;
 				}
 				default:
@@ -332,6 +336,7 @@ namespace MELVOLIN.Controls
 			g.DrawString(this.Text, this.Font, brush, rect, format);
 
 			brush.Dispose();
+			format.Dispose();
 		}
 
 		protected virtual void DrawText2(Graphics g)
@@ -406,14 +411,19 @@ namespace MELVOLIN.Controls
 				// frame.
 				Region newRegion = new Region(new Rectangle(1,1,Width-2,Height-2));
 				g.Clip = newRegion;
+				newRegion.Dispose();
 			}
 
 			g.DrawString(this.Text, this.Font, brush, rect, format);
 
 			if( bClip )
+			{
 				g.Clip = oldRegion;
+				oldRegion.Dispose();
+			}
 
 			brush.Dispose();
+			format.Dispose();
 		}
 
 		/// <summary>

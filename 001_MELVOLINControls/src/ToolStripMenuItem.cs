@@ -53,6 +53,7 @@ public class ToolStripMenuItem : System.Windows.Forms.ToolStripMenuItem {
             ControlPaint.DrawMenuGlyph(e.Graphics, 4, Height/2 - 8, 16, 16, MenuGlyph.Checkmark, crFgCol, crBgCol);
         }
         crBrush.Dispose();
+        cStrF.Dispose();
     }	
 }
 }

@@ -106,6 +106,7 @@ public class VerticalScroll : Control {
 	#region Methods
 	#region Overridden  
 	protected override void OnResize(EventArgs e) {
+		base.OnResize(e);
 		// Width and height drive every size, so a resize recomputes the layout.
 		iMyWid					= Width;		
 		iMyHei					= Height;
@@ -176,16 +177,17 @@ public class VerticalScroll : Control {
 		
 	#region Mouse-Events
 	protected override void OnMouseMove(MouseEventArgs e) {		
+		base.OnMouseMove(e);
 		if(bMyMousePressedBar) {
-			// Dragging moves by the change since the last event, then resets the start, so the
-			// movement accumulates without drift.
+			// Dragging moves by the change since the last event, then moves the start by as much as
+			// the bar moved, so a clamped bar stays under the point where it was grabbed.
 			int iPos			= iMyBarPos + (e.Y - iMyMoveStart);			
 			iPos				= (iPos < iMyButHei) ? iMyButHei : iPos;
 			// Clamps the bar top so the bar stays between the two buttons.
 			iPos				= (iPos >= Height - iMyButHei - iMyBarHei) ? Height - iMyButHei - iMyBarHei : iPos;
 			if(iPos != iMyBarPos) {
+				iMyMoveStart	+= iPos - iMyBarPos;
 				iMyBarPos		= iPos;				
-				iMyMoveStart	= e.Y;
 				UpdateClientPosition();
 				Invalidate();
 			}
@@ -225,6 +227,7 @@ public class VerticalScroll : Control {
 	}
 
 	protected override void OnMouseDown(MouseEventArgs e) {
+		base.OnMouseDown(e);
 		// Stored for every press so OnMouseUp can tell whether press and release were both on the
 		// same button.
 		iMyMoveStart		= e.Y;
@@ -238,6 +241,7 @@ public class VerticalScroll : Control {
 	}
 
 	protected override void OnMouseUp(MouseEventArgs e) {
+		base.OnMouseUp(e);
 		bMyMousePressedBar		= false;				
 		//Pressed/Released on top
 		if(iMyMoveStart < iMyButHei && e.Y < iMyButHei) {			
@@ -267,6 +271,7 @@ public class VerticalScroll : Control {
 
 	
 	protected override void OnMouseLeave(EventArgs e) {		
+		base.OnMouseLeave(e);
 		bMyMouseOverBar			= false;
 		bMyMouseOverBot			= false;
 		bMyMouseOverTop			= false;
@@ -281,6 +286,7 @@ public class VerticalScroll : Control {
 	private void UpdateClientPosition() {		
 		// With no free track, content fits, so the offset is always 0.
 		if(iMyBarSpaceHei <= iMyBarHei) {			
+			iMyContentPos	= 0;
 			if(SetClientPosition != null) {
 				SetClientPosition(0);
 			}
@@ -292,6 +298,7 @@ public class VerticalScroll : Control {
 		// gives -125; results above 0 are clamped to 0.
 		iPos			= ((-iPos)*(iMyContentHei - iMyContainerHei)) / (iMyBarSpaceHei - iMyBarHei);
 		iPos			= (iPos > 0) ? 0 : iPos;
+		iMyContentPos	= iPos;
 		if(SetClientPosition != null) {
 			SetClientPosition(iPos);
 		}
