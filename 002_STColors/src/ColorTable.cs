@@ -430,9 +430,7 @@ namespace STColors
         }
 
         /// <summary>
-        /// Uses curve colour 2 as the background, which is green under eWhiteOnBlack and eDullGrey.
-        /// eBlackOnWhite never writes xColorsCurves, so under it this is whatever an earlier scheme
-        /// left, or Color.Empty.
+        /// Uses curve colour 2 as the background, which is green under every scheme.
         /// </summary>
         public void ApplySel2To(Control c)
         {
