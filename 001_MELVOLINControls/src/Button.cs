@@ -275,10 +275,13 @@ namespace MELVOLIN.Controls
 				// Image is clipped to the text area and centred in it; the previous clip is
 				// restored.
 				Region region = g.Clip;
-				g.Clip = new Region(rect);
+				Region clip = new Region(rect);
+				g.Clip = clip;
+				clip.Dispose();
 				g.DrawImageUnscaled(Image,iMyOffX+((int)rect.Width-Image.Width)/2,
 					iMyOffY+((int)rect.Height-Image.Height)/2);
 				g.Clip = region;
+				region.Dispose();
 
 				// A disabled button greys the image with a BackColor wash at alpha 128.
 				if(!Enabled)

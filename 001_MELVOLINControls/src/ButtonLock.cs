@@ -196,7 +196,9 @@ public class ButtonLock : Button {
 			
 			cRegion					= g.Clip;
 			// Clip keeps a large icon inside the face, off the border and shadow.
-			g.Clip					= new Region(new Rectangle(0, 0, Width-3, Height-3));
+			Region cClip			= new Region(new Rectangle(0, 0, Width-3, Height-3));
+			g.Clip					= cClip;
+			cClip.Dispose();
 
 			Image cCurrImg			= ((bMyLocked) ? imgFillLocked : imgFillUnlocked);
 
@@ -205,6 +207,7 @@ public class ButtonLock : Button {
 			// Centres the icon in the face; e.g. width 30, icon 16 gives 14 - 8 + 1 = 7.
 			g.DrawImageUnscaled(cCurrImg, ((Width-2) >> 1) - iHalfW + 1, ((Height-2) >> 1) - iHalfH);
 			g.Clip					= cRegion;
+			cRegion.Dispose();
 
 			Pen cPen				= new Pen(this.BackColor);			
 			g.DrawRectangle(cPen, 0, 0, Width-3, Height-3);
@@ -240,7 +243,9 @@ public class ButtonLock : Button {
 			g.FillRectangle(cBrush, 1, 1, Width-2, Height-2);
 			
 			cRegion					= g.Clip;
-			g.Clip					= new Region(new Rectangle(1, 1, Width-3, Height-3));
+			Region cClip			= new Region(new Rectangle(1, 1, Width-3, Height-3));
+			g.Clip					= cClip;
+			cClip.Dispose();
 
 			Image cCurrImg			= ((bMyLocked) ? imgFillLocked : imgFillUnlocked);
 
@@ -248,6 +253,7 @@ public class ButtonLock : Button {
 			int iHalfH				= cCurrImg.Height >> 1;
 			g.DrawImageUnscaled(cCurrImg, 2 + ((Width-2) >> 1) - iHalfW, 1 + ((Height-2) >> 1) - iHalfH);
 			g.Clip					= cRegion;
+			cRegion.Dispose();
 			
 			Pen cPen				= new Pen(this.BackColor);							
 			g.DrawRectangle(cPen, 1, 1, Width-3, Height-3);

@@ -316,7 +316,9 @@ namespace MELVOLIN.Controls
 				Region origClip = g.Clip;
 				// Clips to the inner box so a large icon cannot cover the border. g.Clip returns a
 				// copy, which is restored afterwards.
-				g.Clip = new Region(new Rectangle(0, 0, Width-3, Height-3));
+				Region myClip = new Region(new Rectangle(0, 0, Width-3, Height-3));
+				g.Clip = myClip;
+				myClip.Dispose();
 
 				Image myIcon		= StaticIcons.GetIcon(bIsDown==true?StaticIcons.EIcons.eArrowDown:StaticIcons.EIcons.eArrowUp, this.ForeColor);
 				int iCentX		= myIcon.Width>>1;
@@ -326,6 +328,7 @@ namespace MELVOLIN.Controls
 				g.DrawImageUnscaled(myIcon, ((Width-2)>>1)-iCentX, ((Height-2)>>1)-iCentY);
 
 				g.Clip = origClip;
+				origClip.Dispose();
 
 				// border
 				myPen = new Pen(base.BackColor);
@@ -375,7 +378,9 @@ namespace MELVOLIN.Controls
 				#region image
 
 				Region origClip = g.Clip;
-				g.Clip = new Region(new Rectangle(1, 1, Width-3, Height-3));
+				Region myClip = new Region(new Rectangle(1, 1, Width-3, Height-3));
+				g.Clip = myClip;
+				myClip.Dispose();
 
 				Image myIcon		= StaticIcons.GetIcon(bIsDown==true?StaticIcons.EIcons.eArrowDown:StaticIcons.EIcons.eArrowUp, this.ForeColor);
 				int iCentX		= myIcon.Width>>1;
@@ -384,6 +389,7 @@ namespace MELVOLIN.Controls
 				g.DrawImageUnscaled(myIcon, 1+((Width-2)>>1)-iCentX, 1+((Height-2)>>1)-iCentY);
 
 				g.Clip = origClip;
+				origClip.Dispose();
 				#endregion
 
 				// border

@@ -337,12 +337,15 @@ namespace MELVOLIN.Controls
                 sf.Alignment = StringAlignment.Near;
                 Region r = g.Clip;
                 name.Width -= 1;
-                g.Clip = new Region(name);
+                Region clip = new Region(name);
+                g.Clip = clip;
+                clip.Dispose();
                 // The layout rectangle is widened after clipping so that DrawString does not wrap
                 // the text.
                 name.Width = stringSize.Width + 1;
                 g.DrawString(this.Text, this.Font, sb, name, sf);
                 g.Clip = r;
+                r.Dispose();
             }
             else
             {
