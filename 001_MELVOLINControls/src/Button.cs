@@ -275,9 +275,7 @@ namespace MELVOLIN.Controls
 				// Image is clipped to the text area and centred in it; the previous clip is
 				// restored.
 				Region region = g.Clip;
-				Region clip = new Region(rect);
-				g.Clip = clip;
-				clip.Dispose();
+				g.SetClip(rect);
 				g.DrawImageUnscaled(Image,iMyOffX+((int)rect.Width-Image.Width)/2,
 					iMyOffY+((int)rect.Height-Image.Height)/2);
 				g.Clip = region;

@@ -196,9 +196,7 @@ public class ButtonLock : Button {
 			
 			cRegion					= g.Clip;
 			// Clip keeps a large icon inside the face, off the border and shadow.
-			Region cClip			= new Region(new Rectangle(0, 0, Width-3, Height-3));
-			g.Clip					= cClip;
-			cClip.Dispose();
+			g.SetClip(new Rectangle(0, 0, Width-3, Height-3));
 
 			Image cCurrImg			= ((bMyLocked) ? imgFillLocked : imgFillUnlocked);
 
@@ -243,9 +241,7 @@ public class ButtonLock : Button {
 			g.FillRectangle(cBrush, 1, 1, Width-2, Height-2);
 			
 			cRegion					= g.Clip;
-			Region cClip			= new Region(new Rectangle(1, 1, Width-3, Height-3));
-			g.Clip					= cClip;
-			cClip.Dispose();
+			g.SetClip(new Rectangle(1, 1, Width-3, Height-3));
 
 			Image cCurrImg			= ((bMyLocked) ? imgFillLocked : imgFillUnlocked);
 

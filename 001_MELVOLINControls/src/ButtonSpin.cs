@@ -316,9 +316,7 @@ namespace MELVOLIN.Controls
 				Region origClip = g.Clip;
 				// Clips to the inner box so a large icon cannot cover the border. g.Clip returns a
 				// copy, which is restored afterwards.
-				Region myClip = new Region(new Rectangle(0, 0, Width-3, Height-3));
-				g.Clip = myClip;
-				myClip.Dispose();
+				g.SetClip(new Rectangle(0, 0, Width-3, Height-3));
 
 				Image myIcon		= StaticIcons.GetIcon(bIsDown==true?StaticIcons.EIcons.eArrowDown:StaticIcons.EIcons.eArrowUp, this.ForeColor);
 				int iCentX		= myIcon.Width>>1;
@@ -378,9 +376,7 @@ namespace MELVOLIN.Controls
 				#region image
 
 				Region origClip = g.Clip;
-				Region myClip = new Region(new Rectangle(1, 1, Width-3, Height-3));
-				g.Clip = myClip;
-				myClip.Dispose();
+				g.SetClip(new Rectangle(1, 1, Width-3, Height-3));
 
 				Image myIcon		= StaticIcons.GetIcon(bIsDown==true?StaticIcons.EIcons.eArrowDown:StaticIcons.EIcons.eArrowUp, this.ForeColor);
 				int iCentX		= myIcon.Width>>1;

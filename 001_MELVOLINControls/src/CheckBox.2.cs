@@ -337,9 +337,7 @@ namespace MELVOLIN.Controls
                 sf.Alignment = StringAlignment.Near;
                 Region r = g.Clip;
                 name.Width -= 1;
-                Region clip = new Region(name);
-                g.Clip = clip;
-                clip.Dispose();
+                g.SetClip(name);
                 // The layout rectangle is widened after clipping so that DrawString does not wrap
                 // the text.
                 name.Width = stringSize.Width + 1;
