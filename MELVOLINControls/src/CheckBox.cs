@@ -228,8 +228,8 @@ namespace MELVOLIN.Controls
             base.OnKeyPress(e);
             if (mousePressed == true) 
             {
-                // Pressing Escape (char 27) while the button is held cancels the pressed look.
-                if (e.KeyChar == (char)27)
+                // Pressing Escape while the button is held cancels the pressed look.
+                if (e.KeyChar == (char)Keys.Escape)
                 {
                     mousePressed = false;
                 }

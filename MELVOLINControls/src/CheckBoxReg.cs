@@ -165,7 +165,7 @@ namespace MELVOLIN.Controls
 		{
 			base.OnKeyPress(e);
 			// Escape cancels the pressed state; no repaint follows.
-			if(mousePressed && e.KeyChar == (char)27)
+			if(mousePressed && e.KeyChar == (char)Keys.Escape)
 				mousePressed = false;
 		}
 

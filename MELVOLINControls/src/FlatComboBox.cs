@@ -204,7 +204,7 @@ namespace MELVOLIN.Controls
                 case WM_NC_PAINT:
                     wnd = GetWindowDC(this.Handle);
                     g = Graphics.FromHdc(wnd);
-                    SendMessage(this.Handle, WM_ERASEBKGND, wnd, (IntPtr)0);
+                    SendMessage(this.Handle, WM_ERASEBKGND, wnd, IntPtr.Zero);
                     m.Result = (IntPtr)1;
                     ReleaseDC(m.HWnd, wnd);
                     g.Dispose();
@@ -216,7 +216,7 @@ namespace MELVOLIN.Controls
                     // afterwards end up on top of it.
                     wnd = GetWindowDC(this.Handle);
                     g = Graphics.FromHdc(wnd);
-                    SendMessage(this.Handle, WM_ERASEBKGND, wnd, (IntPtr)0);
+                    SendMessage(this.Handle, WM_ERASEBKGND, wnd, IntPtr.Zero);
                     m.Result = DefWindowProc(this.Handle, m.Msg, m.WParam, m.LParam);
                     PaintText(g);
                     PaintFlatDropDown(this, g);

@@ -12,11 +12,11 @@ namespace MELVOLIN.Controls
 		/// <summary>
 		/// Flags for TopCenter, MiddleCenter and BottomCenter: any horizontally centred alignment.
 		/// </summary>
-		protected const ContentAlignment eCenterHor = (ContentAlignment)(32 | 2 | 512);
+		protected const ContentAlignment eCenterHor = ContentAlignment.MiddleCenter | ContentAlignment.TopCenter | ContentAlignment.BottomCenter;
 		/// <summary>
 		/// Flags for MiddleLeft, MiddleCenter and MiddleRight: any vertically centred alignment.
 		/// </summary>
-		protected const ContentAlignment eCenterVer = (ContentAlignment)(16 | 32 | 64);
+		protected const ContentAlignment eCenterVer = ContentAlignment.MiddleLeft | ContentAlignment.MiddleCenter | ContentAlignment.MiddleRight;
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
@@ -34,7 +34,7 @@ namespace MELVOLIN.Controls
 				xoff = Width>>1;
 				format.Alignment = StringAlignment.Center;
 			}
-			else if( (TextAlign & (ContentAlignment)(4 | 64 | 1024)) != 0 )
+			else if( (TextAlign & (ContentAlignment.TopRight | ContentAlignment.MiddleRight | ContentAlignment.BottomRight)) != 0 )
 			{
 				// Right-aligned text ends 1 pixel short of the right edge, as left text starts at 1.
 				xoff = Width-1;
@@ -45,7 +45,7 @@ namespace MELVOLIN.Controls
 				yoff = Height>>1;
 				format.LineAlignment = StringAlignment.Center;
 			}
-			else if( (TextAlign & (ContentAlignment)(256 | 512 | 1024)) != 0 )
+			else if( (TextAlign & (ContentAlignment.BottomLeft | ContentAlignment.BottomCenter | ContentAlignment.BottomRight)) != 0 )
 			{
 				yoff = Height;
 				format.LineAlignment = StringAlignment.Far;

@@ -190,8 +190,8 @@ namespace MELVOLIN.Controls
 		{
 			base.OnKeyPress(e);
 
-			// Escape (27) cancels a press still in progress.
-			if (mousePressed == true && e.KeyChar == 27)
+			// Escape cancels a press still in progress.
+			if (mousePressed == true && e.KeyChar == (char)Keys.Escape)
 			{
 				// cancel the mouse operation if it is in progress
 				mousePressed = false;
