@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using System.Runtime.InteropServices.ComTypes;
 
 namespace MELVETOR
 {
@@ -48,7 +47,7 @@ namespace MELVETOR
     public unsafe class CSpl : IDisposable
     {
         void* _p;
-        public  CSpl()
+        public CSpl()
         {
             // Every other method passes _p to the native library; after Dispose it is null and
             // they throw ObjectDisposedException instead.
@@ -57,36 +56,24 @@ namespace MELVETOR
 
         private void Destroy()
         {
-            unsafe
-            {
-                SplNative.SplDestroyInst(_p);
-                _p = null;
-            }
+            SplNative.SplDestroyInst(_p);
+            _p = null;
         }
 
         public void SetSampleRate(float fSampleRate)
         {
-            unsafe
-            {
-                if (_p == null) throw new ObjectDisposedException(GetType().Name);
-                SplNative.SplSetSampleRate(_p, fSampleRate);
-            }
+            if (_p == null) throw new ObjectDisposedException(GetType().Name);
+            SplNative.SplSetSampleRate(_p, fSampleRate);
         }
         public void Reset()
         {
-            unsafe
-            {
-                if (_p == null) throw new ObjectDisposedException(GetType().Name);
-                SplNative.SplReset(_p);
-            }
+            if (_p == null) throw new ObjectDisposedException(GetType().Name);
+            SplNative.SplReset(_p);
         }
         public void ResetPeak()
         {
-            unsafe
-            {
-                if (_p == null) throw new ObjectDisposedException(GetType().Name);
-                SplNative.SplResetPeak(_p);
-            }
+            if (_p == null) throw new ObjectDisposedException(GetType().Name);
+            SplNative.SplResetPeak(_p);
         }
         /// <summary>
         /// faSigBuf must point to at least nSamples floats and stay fixed for the whole call, since
@@ -94,26 +81,20 @@ namespace MELVETOR
         /// </summary>
         public void Update(float* faSigBuf, int nSamples, float fGain)
         {
-            unsafe
-            {
-                if (_p == null) throw new ObjectDisposedException(GetType().Name);
-                SplNative.SplUpdate(_p, faSigBuf, nSamples, fGain);
-            }
+            if (_p == null) throw new ObjectDisposedException(GetType().Name);
+            SplNative.SplUpdate(_p, faSigBuf, nSamples, fGain);
         }
 
         /// <summary>
         /// Only the disposing path frees the native instance. No finalizer is declared, so an
         /// instance that is never disposed is never destroyed.
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool t)
+        protected virtual void Dispose(bool disposing)
         {
-            unsafe
+            if (disposing && _p != null)
             {
-                if (t && _p != null)
-                {
-                    SplNative.SplDestroyInst(_p);
-                    _p = null;
-                }
+                SplNative.SplDestroyInst(_p);
+                _p = null;
             }
         }
         public void Dispose()

@@ -310,7 +310,7 @@ namespace MELVOLIN.Controls
 			{
 				// Intermediate fonts are disposed, never the control's own Font.
 				if(f != Font) f.Dispose();
-				f = new Font(Font.FontFamily,(float)f.Size-1,Font.Style);
+				f = new Font(Font.FontFamily,f.Size-1,Font.Style);
 				sizef = g.MeasureString(Text,f);
 			}
 

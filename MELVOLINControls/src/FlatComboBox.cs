@@ -60,8 +60,7 @@ namespace MELVOLIN.Controls
                 GetComboBoxInfo(handle, ref info);
                 // The button width is Right minus Left; for example, a button rectangle from 100
                 // to 117 gives 17.
-                int buttonWidth = info.rcButton.Right - info.rcButton.Left;
-                return buttonWidth;
+                return info.rcButton.Right - info.rcButton.Left;
             }
         }
         #region Message defines

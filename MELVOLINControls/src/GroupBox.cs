@@ -49,8 +49,7 @@ namespace MELVOLIN.Controls
 		{
 			get
 			{
-				CreateParams cp = base.CreateParams;
-				return cp;
+				return base.CreateParams;
 			}
 		}
 
@@ -99,8 +98,6 @@ namespace MELVOLIN.Controls
 		/////////////////////////////////////////////////////////////
 		protected virtual void DrawFrame(Graphics g)
 		{
-			SizeF sizef = g.MeasureString(Text,Font);
-
 			Pen pen2 = new Pen(Color.FromArgb(128,ForeColor));
 			g.DrawRectangle(pen2,0,0,Width-1,Height-1);
 			pen2.Dispose();

@@ -308,16 +308,16 @@ namespace MELVOLIN.Controls
 			switch(this.TextAlign)
 			{
 				case HorizontalAlignment.Center:
-					rect = new RectangleF(0,0,(float)Width,(float)Height-2);
+					rect = new RectangleF(0,0,Width,Height-2);
 					format.Alignment = StringAlignment.Center;
 					break;
 				case HorizontalAlignment.Right:
-					rect = new RectangleF(0,0,Width-1,(float)Height-2);
+					rect = new RectangleF(0,0,Width-1,Height-2);
 					format.Alignment = StringAlignment.Far;
 					break;
 				case HorizontalAlignment.Left:
 				default:
-					rect = new RectangleF(0,0,(float)width,(float)Height-2);
+					rect = new RectangleF(0,0,width,Height-2);
 					format.Alignment = StringAlignment.Near;
 					break;
 			}
@@ -362,7 +362,7 @@ namespace MELVOLIN.Controls
 			switch(this.TextAlign)
 			{
 				case HorizontalAlignment.Center:
-					rect = new RectangleF(0,0,(float)Width,(float)Height-2);
+					rect = new RectangleF(0,0,Width,Height-2);
 					format.Alignment = StringAlignment.Center;
 					break;
 				case HorizontalAlignment.Right:
@@ -372,13 +372,13 @@ namespace MELVOLIN.Controls
 						// start stays visible.
 						if( wid < strlen )
 						{
-							rect = new RectangleF(0,0,(float)width,(float)Height-2);
+							rect = new RectangleF(0,0,width,Height-2);
 							format.Alignment = StringAlignment.Near;
 							bClip = true;
 						}
 						else
 						{
-							rect = new RectangleF(0,0,(float)wid,(float)Height-2);
+							rect = new RectangleF(0,0,wid,Height-2);
 							format.Alignment = StringAlignment.Far;
 							bClip = false;
 						}
@@ -386,7 +386,7 @@ namespace MELVOLIN.Controls
 					break;
 				case HorizontalAlignment.Left:
 				default:
-					rect = new RectangleF(0,0,(float)width,(float)Height-2);
+					rect = new RectangleF(0,0,width,Height-2);
 					format.Alignment = StringAlignment.Near;
 					break;
 			}

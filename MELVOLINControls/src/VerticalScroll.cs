@@ -124,10 +124,7 @@ public class VerticalScroll : Control {
 
 		g.FillRectangle(crBrush, 0, 0, Width, Height);
 		
-		Color cBgCol			= BackColor;
-		Color cFgCol			= ForeColor;
-
-		cFgCol					= Color.FromArgb(128, cFgCol);
+		Color cFgCol			= Color.FromArgb(128, ForeColor);
 		Pen crPen				= new Pen(cFgCol);		
 
 		/////////////////
@@ -162,7 +159,7 @@ public class VerticalScroll : Control {
 			crBrush.Color		= cFgCol;
 		}
 		else {
-			crBrush.Color		= cBgCol;
+			crBrush.Color		= BackColor;
 		}
 		g.FillRectangle(crBrush, 0, iMyBarPos, Width, iMyBarHei);			
 		g.DrawRectangle(crPen, 0, iMyBarPos, Width-1, iMyBarHei);					
