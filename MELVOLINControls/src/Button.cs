@@ -215,20 +215,20 @@ namespace MELVOLIN.Controls
 				// the shadow.
 				g.FillRectangle(brushFill,0,0,Width-2,Height-2);
 
-				Pen pen2 = new Pen(Color.FromArgb(Focused?255:128, ForeColor));
-				g.DrawRectangle(pen2,0,0,Width-3,Height-3);
+				Pen pen = new Pen(Color.FromArgb(Focused?255:128, ForeColor));
+				g.DrawRectangle(pen,0,0,Width-3,Height-3);
 
 				// Each shadow step replaces the alpha: 96 for the inner line, 64 for the outer, 32
 				// for the corner pixel.
-				pen2.Color = Color.FromArgb(96, pen2.Color);
-				g.DrawLine(pen2,1,Height-2,Width-2,Height-2);
-				g.DrawLine(pen2,Width-2,Height-3,Width-2,1);
+				pen.Color = Color.FromArgb(96, pen.Color);
+				g.DrawLine(pen,1,Height-2,Width-2,Height-2);
+				g.DrawLine(pen,Width-2,Height-3,Width-2,1);
 
-				pen2.Color = Color.FromArgb(64, pen2.Color);
-				g.DrawLine(pen2,3,Height-1,Width-2,Height-1);
-				g.DrawLine(pen2,Width-1,Height-2,Width-1,3);
+				pen.Color = Color.FromArgb(64, pen.Color);
+				g.DrawLine(pen,3,Height-1,Width-2,Height-1);
+				g.DrawLine(pen,Width-1,Height-2,Width-1,3);
 
-				brushFill.Color = Color.FromArgb(32, pen2.Color);
+				brushFill.Color = Color.FromArgb(32, pen.Color);
 				g.FillRectangle(brushFill,Width-1,Height-1,1,1);
 
 				if(bMyMouseIn)
@@ -237,7 +237,7 @@ namespace MELVOLIN.Controls
 					g.FillRectangle(brushFill,0,0,Width-2,Height-2);
 				}
 
-				pen2.Dispose();
+				pen.Dispose();
 				brushFill.Dispose();
 
 				// DrawText reads these offsets, so DrawButtonState must run before it.
@@ -250,10 +250,10 @@ namespace MELVOLIN.Controls
 				// Pressed face shifts 1 pixel down-right with no shadow, so the button appears to
 				// sink.
 				g.FillRectangle(brushFill,1,1,Width-2,Height-2);
-				Pen pen3 = new Pen(Color.FromArgb(128,ForeColor));
-				g.DrawRectangle(pen3,1,1,Width-3, Height-3);
+				Pen pen = new Pen(Color.FromArgb(128,ForeColor));
+				g.DrawRectangle(pen,1,1,Width-3, Height-3);
 
-				pen3.Dispose();
+				pen.Dispose();
 				brushFill.Dispose();
 
 				iMyOffX = 1; iMyOffY = 1;

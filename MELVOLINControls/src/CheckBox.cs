@@ -322,7 +322,7 @@ namespace MELVOLIN.Controls
 
             // The text area excludes the offset and the shadow; for example, a width of 80 with no
             // offset and a shadow of 2 gives 78.
-            RectangleF name = new RectangleF(iMyOffX, iMyOffY, this.Width - iMyOffX - iShadowOff, this.Height - iMyOffY - iShadowOff);
+            RectangleF rect = new RectangleF(iMyOffX, iMyOffY, this.Width - iMyOffX - iShadowOff, this.Height - iMyOffY - iShadowOff);
 
             SolidBrush sb = new SolidBrush(this.Enabled ? this.ForeColor : Color.FromArgb(128, this.ForeColor));
 
@@ -332,23 +332,23 @@ namespace MELVOLIN.Controls
             SizeF stringSize = g.MeasureString(Text, Font);
 
             // for text wider than the text area
-            if (stringSize.Width >= name.Width)
+            if (stringSize.Width >= rect.Width)
             {
                 sf.Alignment = StringAlignment.Near;
                 Region r = g.Clip;
-                name.Width -= 1;
-                g.SetClip(name);
+                rect.Width -= 1;
+                g.SetClip(rect);
                 // The layout rectangle is widened after clipping so that DrawString does not wrap
                 // the text.
-                name.Width = stringSize.Width + 1;
-                g.DrawString(this.Text, this.Font, sb, name, sf);
+                rect.Width = stringSize.Width + 1;
+                g.DrawString(this.Text, this.Font, sb, rect, sf);
                 g.Clip = r;
                 r.Dispose();
             }
             else
             {
                 sf.Alignment = StringAlignment.Center;
-                g.DrawString(this.Text, this.Font, sb, name, sf);
+                g.DrawString(this.Text, this.Font, sb, rect, sf);
             }
             sb.Dispose();
             sf.Dispose();

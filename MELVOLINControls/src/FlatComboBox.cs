@@ -246,16 +246,16 @@ namespace MELVOLIN.Controls
 
         private void PaintText(Graphics g)
         {
-            Rectangle rea;
+            Rectangle area;
             // The fill is twice the control width, so it is clipped at the right edge and always
             // covers the whole row.
             if (bMyHideFrame)
-                rea = new Rectangle(0, 1, this.Width + this.Width, this.Height - 2);
+                area = new Rectangle(0, 1, this.Width + this.Width, this.Height - 2);
             else
-                rea = new Rectangle(1, 1, this.Width + this.Width, this.Height - 2);
+                area = new Rectangle(1, 1, this.Width + this.Width, this.Height - 2);
 
             SolidBrush b = new SolidBrush(this.BackColor);
-            g.FillRectangle(b, rea);
+            g.FillRectangle(b, area);
 
             // A selected item takes priority over the placeholder text.
             string s = this.SelectedIndex > -1 ? this.SelectedItem.ToString() : _Text;
@@ -284,10 +284,10 @@ namespace MELVOLIN.Controls
 
         private void PaintFlatControlBorder(Control ctrl, Graphics g)
         {
-            Rectangle rea = new Rectangle(0, 0, ctrl.Width, ctrl.Height);
+            Rectangle area = new Rectangle(0, 0, ctrl.Width, ctrl.Height);
             // The outer ring is first painted in the parent colour, which blends away the native
             // border.
-            ControlPaint.DrawBorder(g, rea, this.Parent.BackColor, ButtonBorderStyle.Solid);
+            ControlPaint.DrawBorder(g, area, this.Parent.BackColor, ButtonBorderStyle.Solid);
 
             // The hint marks are drawn only when there is more than one item to choose from and
             // the control is enabled.
@@ -339,8 +339,8 @@ namespace MELVOLIN.Controls
                 b.Color = Color.FromArgb(128, this.BackColor);
                 // When disabled, the whole button strip is overlaid with a half-transparent back
                 // colour to dim the arrow.
-                Rectangle rea = new Rectangle(ctrl.Width - DropDownButtonWidth, 0, DropDownButtonWidth, ctrl.Height);
-                g.FillRectangle(b, rea);
+                Rectangle area = new Rectangle(ctrl.Width - DropDownButtonWidth, 0, DropDownButtonWidth, ctrl.Height);
+                g.FillRectangle(b, area);
             }
             b.Dispose();
         }

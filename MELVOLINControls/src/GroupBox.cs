@@ -98,9 +98,9 @@ namespace MELVOLIN.Controls
 		/////////////////////////////////////////////////////////////
 		protected virtual void DrawFrame(Graphics g)
 		{
-			Pen pen2 = new Pen(Color.FromArgb(128,ForeColor));
-			g.DrawRectangle(pen2,0,0,Width-1,Height-1);
-			pen2.Dispose();
+			Pen pen = new Pen(Color.FromArgb(128,ForeColor));
+			g.DrawRectangle(pen,0,0,Width-1,Height-1);
+			pen.Dispose();
 		}
 
 		/////////////////////////////////////////////////////////////

@@ -26,7 +26,7 @@ namespace MELVOLIN.Controls
 
         #endregion
 
-        #region Message defines defines
+        #region Message defines
 
         public const Int32 WM_MOUSEMOVE = 0x0200;
         public const Int32 WM_LBUTTONDOWN = 0x0201;

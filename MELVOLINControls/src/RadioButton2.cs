@@ -17,7 +17,7 @@ namespace MELVOLIN.Controls
 
             SolidBrush fore = new SolidBrush(this.ForeColor);
             SolidBrush back = new SolidBrush(this.BackColor);
-            SolidBrush blackT = new SolidBrush(Color.FromArgb(128, this.BackColor));
+            SolidBrush dim = new SolidBrush(Color.FromArgb(128, this.BackColor));
 
             // The fill extends 3 pixels past the bottom edge, which ensures the area is fully
             // covered.
@@ -38,11 +38,11 @@ namespace MELVOLIN.Controls
             {
                 // Disabled state: a half-transparent back colour is laid over the glyph and the
                 // measured text width to dim them.
-                e.Graphics.FillRectangle(blackT, new Rectangle(0, 1, this.Height + 1 + (int)sz.Width, this.Height + 3));
+                e.Graphics.FillRectangle(dim, new Rectangle(0, 1, this.Height + 1 + (int)sz.Width, this.Height + 3));
             }
             fore.Dispose();
             back.Dispose();
-            blackT.Dispose();
+            dim.Dispose();
         }
     }
 }

@@ -32,9 +32,9 @@ public static class StaticIcons {
 
 	private static ImageAttributes cStaticImgAtt;
 	
-	private static int _iHei;
-	private static Color _xCol;
-	private static Image _cImg;
+	private static int iGBFillHei;
+	private static Color xGBFillCol;
+	private static Image cGBFillImg;
 	
 
 	/// <summary>
@@ -80,12 +80,12 @@ public static class StaticIcons {
 			ImageAttributes att		= new ImageAttributes();						
 			att.SetColorMatrix(cm);
 			Rectangle destRect		= new Rectangle(0, 0, iWid, iHei);							
-			Graphics itm			= Graphics.FromImage(cImgArrowDown);
-			itm.DrawImage(cImgArrowDownBlank, destRect, 0, 0, iWid, iHei, GraphicsUnit.Pixel, att);
-			itm.Dispose();
-			itm						= Graphics.FromImage(cImgArrowUp);
-			itm.DrawImage(cImgArrowUpBlank, destRect, 0, 0, iWid, iHei, GraphicsUnit.Pixel, att);
-			itm.Dispose();
+			Graphics g			= Graphics.FromImage(cImgArrowDown);
+			g.DrawImage(cImgArrowDownBlank, destRect, 0, 0, iWid, iHei, GraphicsUnit.Pixel, att);
+			g.Dispose();
+			g						= Graphics.FromImage(cImgArrowUp);
+			g.DrawImage(cImgArrowUpBlank, destRect, 0, 0, iWid, iHei, GraphicsUnit.Pixel, att);
+			g.Dispose();
 			
 			//
 			// Remember the current foreground color (xFgCol)
@@ -149,11 +149,11 @@ public static class StaticIcons {
 	/// colour redraws it for all holders.
 	/// </summary>
 	public static Image GetGBFill(int iHei, Color xCol) {
-		if(_cImg == null || _cImg.Height != iHei) {
-			_cImg			= new Bitmap(1, iHei);			
+		if(cGBFillImg == null || cGBFillImg.Height != iHei) {
+			cGBFillImg			= new Bitmap(1, iHei);			
 		}
-		if(iHei != _iHei || !xCol.Equals(_xCol)) {
-			Graphics g			= Graphics.FromImage(_cImg);
+		if(iHei != iGBFillHei || !xCol.Equals(xGBFillCol)) {
+			Graphics g			= Graphics.FromImage(cGBFillImg);
 			// Clears to transparent first, since the gradient is semi-transparent and would blend
 			// onto old pixels.
 			g.Clear(Color.FromArgb(0));
@@ -162,10 +162,10 @@ public static class StaticIcons {
 			g.FillRectangle(cBrush, crRect);
 			cBrush.Dispose();	
 			g.Dispose();
-			_iHei			= iHei;
-			_xCol			= xCol;
+			iGBFillHei			= iHei;
+			xGBFillCol			= xCol;
 		}
-		return _cImg;
+		return cGBFillImg;
 	}
 }
 }

@@ -288,11 +288,11 @@ namespace MELVOLIN.Controls
 		
 		protected virtual void DrawContour(Graphics g)
 		{
-			Pen pen1 = new Pen(ForeColor);
+			Pen pen = new Pen(ForeColor);
 			
-			g.DrawRectangle(pen1,0,0,Width-1,Height-1);
+			g.DrawRectangle(pen,0,0,Width-1,Height-1);
 
-			pen1.Dispose();
+			pen.Dispose();
 		}
 
 		protected virtual void DrawText(Graphics g)

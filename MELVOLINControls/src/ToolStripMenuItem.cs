@@ -27,7 +27,6 @@ public class ToolStripMenuItem : System.Windows.Forms.ToolStripMenuItem {
         if(!(Parent is MenuStrip)) {
             iXOff           += 20;
         }
-        RectangleF cClient  = new RectangleF(iXOff, 0, Width, Height);
         StringFormat cStrF  = new StringFormat();
         cStrF.Alignment     = StringAlignment.Near;
         cStrF.LineAlignment = StringAlignment.Center;

@@ -361,7 +361,7 @@ namespace STColors
             else if (c is ComboBox)
             {
                 ((ComboBox)c).FlatStyle = FlatStyle.Popup;
-    }
+            }
             else if (c is Button)
             {
                 Button b = (Button)c;
@@ -395,7 +395,7 @@ namespace STColors
                 if (tt is ToolStripMenuItem)
                 {
                     ApplyRegToToolStripMenuItem((ToolStripMenuItem)tt);
-    }
+                }
                 else
                 {
                     tt.ForeColor = t.ForeColor;
